@@ -32,7 +32,7 @@ public class Award : MonoBehaviour
         // Shows the stars the next claim pays, not the player's total.
         collectButton.GetComponentInChildren<Text>().text = awardsMenu.StarsForAward(awardType).ToString();
 
-        if (awardType == AwardType.LevelCompleted)
+        if (awardType == AwardType.Tileset)
         {
             titleText.text = "Collect " + (awardsMenu.awardCompletions[(int)awardType] + 1) + " Tilesets";
             // The unlocked count minus one is compared, so the first tileset does not count. With

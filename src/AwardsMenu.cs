@@ -93,7 +93,7 @@ public class AwardsMenu : BasicMenu
     {
         int awardCount = awardCompletions[(int)awardType] + 1;
 
-        if (awardType == AwardType.LevelCompleted)
+        if (awardType == AwardType.Tileset)
         {
             return 5 * awardCount;
         }

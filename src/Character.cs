@@ -30,9 +30,9 @@ public class Character : MonoBehaviour, IPointerClickHandler
 
         talkings.AddRange(comments);
 
-        // The pool is the character's own lines plus shared ones: general for Civilian and Worker,
+        // The pool is the character's own lines plus shared ones: general for Customer and Worker,
         // chef lines for every other type.
-        if (characterType == CharacterType.Civilian || characterType == CharacterType.Worker)
+        if (characterType == CharacterType.Customer || characterType == CharacterType.Worker)
         {
             talkings.AddRange(MenuControl.Instance.mainMenu.towerMenu.randomTalking);
         }

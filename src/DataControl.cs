@@ -46,6 +46,7 @@ public class SaveProgress
     //DailyMissions
     public int dailyMissionsDayOfYear;
     public int coinsCollectedToday;
+    public int starsCollectedToday;
     public int layoutsCompletedToday;
     public int shufflesToday;
     public int bombsToday;
@@ -195,6 +196,7 @@ public class DataControl : MonoBehaviour
         //DailyMissionsMenu
         saveProgress.dailyMissionsDayOfYear = mc.mainMenu.dailyMissionsMenu.dailyMissionsDayOfYear;
         saveProgress.coinsCollectedToday = mc.mainMenu.dailyMissionsMenu.coinsCollectedToday;
+        saveProgress.starsCollectedToday = mc.mainMenu.dailyMissionsMenu.starsCollectedToday;
         saveProgress.layoutsCompletedToday = mc.mainMenu.dailyMissionsMenu.layoutsCompletedToday;
         saveProgress.shufflesToday = mc.mainMenu.dailyMissionsMenu.shufflesToday;
         saveProgress.bombsToday = mc.mainMenu.dailyMissionsMenu.bombsToday;
@@ -309,6 +311,7 @@ public class DataControl : MonoBehaviour
         //DailyMissionsMenu
         mc.mainMenu.dailyMissionsMenu.dailyMissionsDayOfYear = savedData.dailyMissionsDayOfYear;
         mc.mainMenu.dailyMissionsMenu.coinsCollectedToday = savedData.coinsCollectedToday;
+        mc.mainMenu.dailyMissionsMenu.starsCollectedToday = savedData.starsCollectedToday;
         mc.mainMenu.dailyMissionsMenu.layoutsCompletedToday = savedData.layoutsCompletedToday;
         mc.mainMenu.dailyMissionsMenu.shufflesToday = savedData.shufflesToday;
         mc.mainMenu.dailyMissionsMenu.bombsToday = savedData.bombsToday;

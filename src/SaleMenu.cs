@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Menu with no behaviour of its own beyond BasicMenu.
+/// </summary>
+public class SaleMenu : BasicMenu
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The fields are copied in and out by DataControl.
+/// </summary>
+public class SettingsMenu : BasicMenu
+{
+    public bool musicOn;
+    public bool soundsOn;
+}

@@ -1,0 +1,11 @@
+// Stand-in for GoogleMobileAds.Api.Reward: what a watched rewarded ad pays.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.AudioSource: plays its clip silently; it is playing until the clip's
+// length of game time has passed.
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        float startTime;
+        float endTime;
+
+        public bool isPlaying => clip && Time.time >= startTime && Time.time < endTime;
+
+        public void Play() => PlayDelayed(0f);
+
+        public void PlayDelayed(float delay)
+        {
+            startTime = Time.time + delay;
+            endTime = clip ? startTime + clip.length : startTime;
+        }
+
+        public void Stop() => endTime = Time.time;
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.MeshRenderer: nothing is drawn.
+namespace UnityEngine
+{
+    public class MeshRenderer : Component
+    {
+        public bool enabled = true;
+    }
+}
