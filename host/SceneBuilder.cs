@@ -115,28 +115,33 @@ public static class SceneBuilder
         gc.birdPrefab = TilePrefab("Bird", TileType.Bird);
         gc.goldPrefab = TilePrefab("Gold", TileType.Gold);
 
+        gc.levels = layouts.Select(layout => Layout(layout.name, layout.timeLimit, layout.layers)).ToArray();
+    }
+
+    /// <summary>
+    /// A level template from rows of tiles: see layouts.
+    /// </summary>
+    public static GameObject Layout(string name, int timeLimit, string layout)
+    {
         var types = new Dictionary<char, TileType> { ['N'] = TileType.Normal, ['F'] = TileType.Flower, ['S'] = TileType.Season, ['B'] = TileType.Bird, ['G'] = TileType.Gold };
-        gc.levels = layouts.Select(layout =>
+        var level = Add<Level>(name, prefabs);
+        level.timeLimit = timeLimit;
+        string[] layers = layout.Split('/');
+        for (int z = 0; z < layers.Length; z++)
         {
-            var level = Add<Level>(layout.name, prefabs);
-            level.timeLimit = layout.timeLimit;
-            string[] layers = layout.layers.Split('/');
-            for (int z = 0; z < layers.Length; z++)
+            string[] rows = layers[z].Split('|');
+            for (int row = 0; row < rows.Length; row++)
             {
-                string[] rows = layers[z].Split('|');
-                for (int row = 0; row < rows.Length; row++)
+                for (int col = 0; col < rows[row].Length; col++)
                 {
-                    for (int col = 0; col < rows[row].Length; col++)
-                    {
-                        if (rows[row][col] == '.') continue;
-                        var tile = Add<Tile>("Tile", level.transform);
-                        tile.tileType = types[rows[row][col]];
-                        tile.transform.localPosition = new Vector3((col - (rows[row].Length - 1) / 2f) * 0.75f, (rows.Length - 1) / 2f - row, -0.5f * z);
-                    }
+                    if (rows[row][col] == '.') continue;
+                    var tile = Add<Tile>("Tile", level.transform);
+                    tile.tileType = types[rows[row][col]];
+                    tile.transform.localPosition = new Vector3((col - (rows[row].Length - 1) / 2f) * 0.75f, (rows.Length - 1) / 2f - row, -0.5f * z);
                 }
             }
-            return level.gameObject;
-        }).ToArray();
+        }
+        return level.gameObject;
     }
 
     static Tile TilePrefab(string name, TileType tileType)

@@ -23,12 +23,13 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             List<MonoBehaviour> behaviours = ActiveBehaviours();
+            var active = new HashSet<MonoBehaviour>(behaviours);
             foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken))
             {
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            foreach (MonoBehaviour b in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.wasEnabled && !behaviours.Contains(b)))
+            foreach (MonoBehaviour b in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.wasEnabled && !active.Contains(b)))
             {
                 b.wasEnabled = false;
             }
