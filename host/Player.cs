@@ -118,7 +118,7 @@ public static class Player
                 if (!canvas) continue;
                 Vector3i p = tiles[i].potentialPos;
                 text.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0}: {1}, {2}{3} (x {4}, y {5}, layer {6})", i,
-                    canvas.GetChild(1).GetComponent<Image>().sprite, canvas.GetChild(2).gameObject.activeSelf ? "dark" : "free",
+                    canvas.GetChild(1).GetComponent<Image>().sprite.name, canvas.GetChild(2).gameObject.activeSelf ? "dark" : "free",
                     canvas.GetChild(3).gameObject.activeSelf ? ", selected" : "", p.x, p.y, Mathf.RoundToInt(-p.z / 0.5f)));
             }
         }

@@ -5,7 +5,5 @@ namespace GoogleMobileAds.Api
 {
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 }

@@ -23,7 +23,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             UnityEngine.Debug.Log("Rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

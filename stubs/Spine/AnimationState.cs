@@ -5,7 +5,7 @@ namespace Spine
 {
     public class AnimationState
     {
-        public readonly Dictionary<int, string> tracks = new Dictionary<int, string>();
+        readonly Dictionary<int, string> tracks = new Dictionary<int, string>();
 
         public void SetAnimation(int trackIndex, string animationName, bool loop) => tracks[trackIndex] = animationName;
     }

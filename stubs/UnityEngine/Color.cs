@@ -18,7 +18,5 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1, 1, 1);
-
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 }

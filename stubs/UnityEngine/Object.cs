@@ -105,7 +105,5 @@ namespace UnityEngine
             }
             return value;
         }
-
-        public override string ToString() => name;
     }
 }

@@ -68,7 +68,7 @@ namespace UnityEngine
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
         }
 
-        public static IEnumerable<GameObject> Roots => objects.Where(g => !g.transform.parent).ToList();
+        static IEnumerable<GameObject> Roots => objects.Where(g => !g.transform.parent).ToList();
 
         static List<MonoBehaviour> ActiveBehaviours()
         {
