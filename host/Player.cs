@@ -62,7 +62,7 @@ public static class Player
     /// </summary>
     public static string Press(string name, int n = 1)
     {
-        List<GameObject> found = OnScreen().SelectMany(Active)
+        List<GameObject> found = Active(OnScreen)
             .Where(g => g.name == name && (g.GetComponent<Button>() || g.GetComponent<IPointerClickHandler>() != null)).ToList();
         if (n < 1 || found.Count < n)
         {
@@ -104,10 +104,7 @@ public static class Player
     public static string Screen()
     {
         var text = new StringBuilder();
-        foreach (GameObject screen in OnScreen())
-        {
-            Print(screen.transform, "", text);
-        }
+        Print(OnScreen.transform, "", text);
         if (!MainMenuOnScreen)
         {
             text.AppendLine("Board:");
@@ -130,10 +127,7 @@ public static class Player
     /// </summary>
     static bool MainMenuOnScreen => MenuControl.Instance.mainMenu.GetComponent<RectTransform>().anchoredPosition.y < 800f;
 
-    static IEnumerable<GameObject> OnScreen()
-    {
-        yield return MainMenuOnScreen ? MenuControl.Instance.mainMenu.gameObject : MenuControl.Instance.gameUI.gameObject;
-    }
+    static GameObject OnScreen => MainMenuOnScreen ? MenuControl.Instance.mainMenu.gameObject : MenuControl.Instance.gameUI.gameObject;
 
     static IEnumerable<GameObject> Active(GameObject g)
     {
