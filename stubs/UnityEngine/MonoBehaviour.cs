@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
-        internal bool wasEnabled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine, null);
 

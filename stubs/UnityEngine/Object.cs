@@ -32,15 +32,15 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            var copy = Copy(original);
-            copy.transform.AttachTo(parent);
-            return (T)(object)(original is GameObject ? copy : copy.components[ComponentIndex(original)]);
+            Dictionary<object, object> copies = Copy(original);
+            ((GameObject)copies[Root(original)]).transform.AttachTo(parent);
+            return (T)copies[original];
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original, (Transform)null);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(object)copy).transform;
+            Transform t = Root(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -48,12 +48,13 @@ namespace UnityEngine
 
         static GameObject Root(Object o) => o as GameObject ?? ((Component)o).gameObject;
 
-        static int ComponentIndex(Object o) => ((Component)o).gameObject.components.IndexOf((Component)o);
-
-        static GameObject Copy(Object original)
+        /// <summary>
+        /// Copies the tree of the original's object; the map leads from each original part to its copy.
+        /// </summary>
+        static Dictionary<object, object> Copy(Object original)
         {
             var map = new Dictionary<object, object>();
-            GameObject copy = CopyTree(Root(original), map);
+            CopyTree(Root(original), map);
             foreach (var pair in map.ToArray())
             {
                 if (pair.Key is Component c && !(c is Transform))
@@ -68,7 +69,7 @@ namespace UnityEngine
                     }
                 }
             }
-            return copy;
+            return map;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<object, object> map)

@@ -15,6 +15,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(Object target, float time)> pendingDestroys = new List<(Object, float)>();
         internal static int frameCount;
+        static HashSet<MonoBehaviour> enabledLastFrame = new HashSet<MonoBehaviour>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static void Frame(float deltaTime)
@@ -23,21 +24,16 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             List<MonoBehaviour> behaviours = ActiveBehaviours();
-            var active = new HashSet<MonoBehaviour>(behaviours);
             foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken))
             {
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            foreach (MonoBehaviour b in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.wasEnabled && !active.Contains(b)))
+            foreach (MonoBehaviour b in behaviours.Where(b => b.enabled && !enabledLastFrame.Contains(b)))
             {
-                b.wasEnabled = false;
-            }
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.wasEnabled && b.enabled))
-            {
-                b.wasEnabled = true;
                 Call(b, "OnEnable");
             }
+            enabledLastFrame = new HashSet<MonoBehaviour>(behaviours.Where(b => b.enabled));
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.enabled))
             {
                 b.started = true;
@@ -64,6 +60,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToList()) Remove(g);
             coroutines.Clear();
+            enabledLastFrame.Clear();
             pendingDestroys.Clear();
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
         }
