@@ -16,17 +16,19 @@ public static class SceneBuilder
     /// <summary>
     /// Layouts as rows of tiles, layers split by '/', rows by '|': N normal, F flower, S season,
     /// B bird, G gold, '.' empty. Side neighbours are 0.75 apart, rows 1 apart, layers 0.5 apart
-    /// toward -z.
+    /// toward -z. Shuffle leaves bird and gold tiles in place (and flowers and seasons on level
+    /// 1) and doesn't count them, so none of them stands beside or over another tile. Level 1's
+    /// stacked seasons are always the last pair, removed by themselves.
     /// </summary>
     static readonly (string name, int timeLimit, string layers)[] layouts =
     {
         ("First Steps", 0, "NNNN|NNNN"),
-        ("Flowers and Seasons", 0, "FNNS|SNNF/.NN.|...."),
+        ("Flowers and Seasons", 0, "FN.NN|NN.NF|..S../...NN|NN...|..S.."),
         ("Little Stack", 0, "NNNN|NNNN/.NN.|.NN."),
-        ("Gold Rush", 0, "GNNG|NNNN"),
-        ("Bird Nest", 90, "NNBNN|NNNNN/..N..|....."),
+        ("Gold Rush", 0, "G.NN.G|.NNNN."),
+        ("Bird Nest", 90, "B.B.B|NNNNNN/N.N.N|..N.."),
         ("Quick Tower", 120, "NNNN|NNNN/.NN.|.NN."),
-        ("Garden", 0, "FNGNS|SNGNF/..N..|..N.."),
+        ("Garden", 0, "FNNNS|G...G|SNNNF/..N..|N...N|..N.."),
     };
 
     static readonly (string level, (string name, string description, int cost)[] dishes, (string name, CharacterType type, bool female, string description)[] characters)[] tower =

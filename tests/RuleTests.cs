@@ -124,10 +124,41 @@ public class RuleTests : GameTest
         ClearBoard();
         Assert.True(Menu.gameCompleteMenu.gameObject.activeSelf);
 
-        Gc.levels = new[] { SceneBuilder.Layout("Stack", 0, "N.N/N../N..") };
-        Play(0);
-        MatchFreePair();
-        Assert.Empty(Gc.allTiles);
+        Menu.gameCompleteMenu.gameObject.SetActive(false);
+        Play(1);
+        Assert.Equal(new[] { false, true }, Gc.allTiles.Where(t => t.tileType == TileType.Season).Select(IsFree).OrderBy(free => free));
+        ClearBoard();
+        Assert.True(Menu.gameCompleteMenu.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EveryDealOfEachLayoutCanBeCleared()
+    {
+        foreach (int level in new[] { 0, 1, 2, 3, 4, 5, 6, 8 })
+        {
+            for (int deal = 0; deal < 10; deal++)
+            {
+                Gc.currentLevel = level;
+                Gc.ResetLevel();
+                Assert.True(Clears(Gc.allTiles.ToList(), new HashSet<string>()), "level " + level + " deal " + deal);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Searches by the game's own rules for an order of matches that clears the board: birds go
+    /// once free, and a last pair with no move goes by itself.
+    /// </summary>
+    static bool Clears(List<Tile> board, HashSet<string> deadEnds)
+    {
+        while (board.Find(t => t.tileType == TileType.Bird && Call<bool>(Gc, "CanTileBeSelectedFromPotentialList", t, board)) is Tile bird)
+        {
+            board.Remove(bird);
+        }
+        if (board.Count == 0 || board.Count == 2 && Match(board[0], board[1])) return true;
+        if (!deadEnds.Add(string.Join(",", board.Select(t => Gc.allTiles.IndexOf(t))))) return false;
+        List<Tile> free = board.Where(t => t.tileType != TileType.Bird && Call<bool>(Gc, "CanTileBeSelectedFromPotentialList", t, board)).ToList();
+        return free.Any(a => free.Any(b => Match(a, b) && Clears(board.Where(t => t != a && t != b).ToList(), deadEnds)));
     }
 
     [Fact]
