@@ -72,11 +72,10 @@ public class GameUIControl : MonoBehaviour
             return;
         timerText.text = string.Empty;
         if (gc.timerCountDown > 0) {
-            // Example: 95.4 seconds gives minutes 1 and seconds 35.4, which "00" rounds to
-            // "01:35".
+            // Example: 95.4 seconds gives minutes 1 and seconds 35, both floored: "01:35".
             float minutes = Mathf.Floor(gc.timerCountDown / 60);
             string minutesText = minutes.ToString("00");
-            float seconds = gc.timerCountDown % 60;
+            float seconds = Mathf.Floor(gc.timerCountDown % 60);
             string secondsText = seconds.ToString("00");
             timerText.text = string.Format("{0}:{1}", minutesText, secondsText);
         }

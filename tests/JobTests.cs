@@ -106,6 +106,9 @@ public class JobTests : GameTest
         Hud.addTimes = 1;
         Play(4);
         Assert.Contains("Timer: 01:2", Screen);
+        Gc.timerCountDown = 59.7f;
+        Player.Wait(Player.FrameTime);
+        Assert.Contains("Timer: 00:59", Screen);
         Player.Wait(Gc.timerCountDown + 0.1f);
         string screen = Screen;
         Assert.Contains("Out of time!", screen);

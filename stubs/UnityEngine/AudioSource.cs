@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.AudioSource: plays its clip silently; it is playing until the clip's
-// length of game time has passed.
+// Stand-in for UnityEngine.AudioSource: plays its clip silently and names it in the log; it is
+// playing until the clip's length of game time has passed.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -16,6 +16,7 @@ namespace UnityEngine
         {
             startTime = Time.time + delay;
             endTime = clip ? startTime + clip.length : startTime;
+            if (clip) Debug.Log("Audio: " + clip.name);
         }
 
         public void Stop() => endTime = Time.time;
