@@ -151,13 +151,13 @@ public class RuleTests : GameTest
     /// </summary>
     static bool Clears(List<Tile> board, HashSet<string> deadEnds)
     {
-        while (board.Find(t => t.tileType == TileType.Bird && Call<bool>(Gc, "CanTileBeSelectedFromPotentialList", t, board)) is Tile bird)
+        while (board.Find(t => t.tileType == TileType.Bird && Free(t, board.ToArray())) is Tile bird)
         {
             board.Remove(bird);
         }
         if (board.Count == 0 || board.Count == 2 && Match(board[0], board[1])) return true;
         if (!deadEnds.Add(string.Join(",", board.Select(t => Gc.allTiles.IndexOf(t))))) return false;
-        List<Tile> free = board.Where(t => t.tileType != TileType.Bird && Call<bool>(Gc, "CanTileBeSelectedFromPotentialList", t, board)).ToList();
+        List<Tile> free = board.Where(t => t.tileType != TileType.Bird && Free(t, board.ToArray())).ToList();
         return free.Any(a => free.Any(b => Match(a, b) && Clears(board.Where(t => t != a && t != b).ToList(), deadEnds)));
     }
 
