@@ -18,7 +18,8 @@ public static class SceneBuilder
     /// B bird, G gold, '.' empty. Side neighbours are 0.75 apart, rows 1 apart, layers 0.5 apart
     /// toward -z. Shuffle leaves bird and gold tiles in place (and flowers and seasons on level
     /// 1) and doesn't count them, so none of them stands beside or over another tile. Level 1's
-    /// stacked seasons are always the last pair, removed by themselves.
+    /// stacked seasons are always the last pair, removed by themselves. Quick Tower deals eight
+    /// normal pairs over six faces, so matching a like tile of another pair can leave no move.
     /// </summary>
     static readonly (string name, int timeLimit, string layers)[] layouts =
     {
@@ -27,7 +28,7 @@ public static class SceneBuilder
         ("Little Stack", 0, "NNNN|NNNN/.NN.|.NN."),
         ("Gold Rush", 0, "G.NN.G|.NNNN."),
         ("Bird Nest", 90, "B.B.B|NNNNNN/N.N.N|..N.."),
-        ("Quick Tower", 120, "NNNN|NNNN/.NN.|.NN."),
+        ("Quick Tower", 120, "NNNN|NNNN|NNNN/.NN.|.NN."),
         ("Garden", 0, "FNNNS|G...G|SNNNF/..N..|N...N|..N.."),
     };
 

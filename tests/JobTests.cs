@@ -128,7 +128,7 @@ public class JobTests : GameTest
         Press("Hint");
         Assert.True(Gc.selectedTile.transform.GetChild(0).GetChild(3).gameObject.activeSelf);
         Press("Bomb");
-        Assert.Equal(6, Gc.allTiles.Count);
+        Assert.Equal(10, Gc.allTiles.Count);
         Press("Shuffle");
         Press("AddTime");
         Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Hud.hints, Hud.bombs, Hud.shuffles, Hud.addTimes });

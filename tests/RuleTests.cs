@@ -161,17 +161,39 @@ public class RuleTests : GameTest
         return free.Any(a => free.Any(b => Match(a, b) && Clears(board.Where(t => t != a && t != b).ToList(), deadEnds)));
     }
 
+    /// <summary>
+    /// Searches by the game's own rules for matches that leave tiles with no free pair, and
+    /// returns their tiles in order, or null.
+    /// </summary>
+    static List<Tile> RunsOut(List<Tile> board, HashSet<string> deadEnds)
+    {
+        if (board.Count <= 2 || !deadEnds.Add(string.Join(",", board.Select(t => Gc.allTiles.IndexOf(t))))) return null;
+        List<Tile> free = board.Where(t => Free(t, board.ToArray())).ToList();
+        List<Tile[]> pairs = free.SelectMany(a => free.Where(b => Match(a, b)), (a, b) => new[] { a, b }).ToList();
+        if (pairs.Count == 0) return new List<Tile>();
+        foreach (Tile[] pair in pairs)
+        {
+            if (RunsOut(board.Except(pair).ToList(), deadEnds) is List<Tile> rest) return pair.Concat(rest).ToList();
+        }
+        return null;
+    }
+
     [Fact]
     public void WithNoMoveLeftTheShufflePanelOffersShuffleRestartOrHome()
     {
-        Play(2);
-        (int a, int b) = FreePair().Value;
-        foreach (Tile tile in Gc.allTiles.Where((t, i) => i != a && i != b))
+        Play(5);
+        List<Tile> matches;
+        for (int deal = 0; (matches = RunsOut(Gc.allTiles.ToList(), new HashSet<string>())) == null; deal++)
         {
-            tile.templateTile = tile;
+            Assert.True(deal < 40, "no deal of level 5 runs out of moves");
+            Press("Shuffle");
+            Player.Wait(2.5f);
         }
-        Tap(a);
-        Tap(b);
+        foreach (Tile tile in matches)
+        {
+            Tap(Gc.allTiles.IndexOf(tile));
+            Player.Wait(0.1f);
+        }
         Player.Wait(1f);
         string screen = Screen;
         Assert.Contains("Title: No more moves!", screen);
@@ -183,7 +205,7 @@ public class RuleTests : GameTest
         Assert.Equal(clock, Gc.timerCountUp);
         Press("ShuffleRestart");
         Assert.False(Hud.shufflePanel.activeSelf);
-        Assert.Equal(12, Gc.allTiles.Count);
+        Assert.Equal(16, Gc.allTiles.Count);
     }
 
     [Fact]
