@@ -157,8 +157,17 @@ public class RuleTests : GameTest
         }
         if (board.Count == 0 || board.Count == 2 && Match(board[0], board[1])) return true;
         if (!deadEnds.Add(string.Join(",", board.Select(t => Gc.allTiles.IndexOf(t))))) return false;
-        List<Tile> free = board.Where(t => t.tileType != TileType.Bird && Free(t, board.ToArray())).ToList();
-        return free.Any(a => free.Any(b => Match(a, b) && Clears(board.Where(t => t != a && t != b).ToList(), deadEnds)));
+        return FreePairs(board).Any(pair => Clears(board.Except(pair).ToList(), deadEnds));
+    }
+
+    /// <summary>
+    /// The pairs of free tiles that match, by the game's own rules.
+    /// </summary>
+    static List<Tile[]> FreePairs(List<Tile> board)
+    {
+        Tile[] tiles = board.ToArray();
+        List<Tile> free = board.Where(t => Free(t, tiles)).ToList();
+        return free.SelectMany((a, i) => free.Skip(i + 1).Where(b => Match(a, b)), (a, b) => new[] { a, b }).ToList();
     }
 
     /// <summary>
@@ -168,8 +177,7 @@ public class RuleTests : GameTest
     static List<Tile> RunsOut(List<Tile> board, HashSet<string> deadEnds)
     {
         if (board.Count <= 2 || !deadEnds.Add(string.Join(",", board.Select(t => Gc.allTiles.IndexOf(t))))) return null;
-        List<Tile> free = board.Where(t => Free(t, board.ToArray())).ToList();
-        List<Tile[]> pairs = free.SelectMany(a => free.Where(b => Match(a, b)), (a, b) => new[] { a, b }).ToList();
+        List<Tile[]> pairs = FreePairs(board);
         if (pairs.Count == 0) return new List<Tile>();
         foreach (Tile[] pair in pairs)
         {
