@@ -140,6 +140,7 @@ public static class SceneBuilder
                     if (rows[row][col] == '.') continue;
                     var tile = Add<Tile>("Tile", level.transform);
                     tile.tileType = types[rows[row][col]];
+                    tile.gameObject.AddComponent<BoxCollider>();
                     tile.transform.localPosition = new Vector3((col - (rows[row].Length - 1) / 2f) * 0.75f, (rows.Length - 1) / 2f - row, -0.5f * z);
                 }
             }

@@ -32,7 +32,7 @@ public class DailyLoginMenu : BasicMenu
             HideMenu();
             return;
         }
-        else if(lastLoginDayOfYear == todayDayOfYear - 1 || todayDayOfYear < lastLoginDayOfYear)
+        else if(lastLoginDayOfYear == DateTime.Today.AddDays(-1).DayOfYear)
         {
             currentLoginDays++;
             lastLoginDayOfYear = todayDayOfYear;
@@ -90,8 +90,8 @@ public class DailyLoginMenu : BasicMenu
         RenderGrid(0);
         GameControl.Instance.PlaySound("DailyReward");
         // After the increment, currentLoginDays counts from 1, so day n uses index n-1. For
-        // example, the third consecutive day uses index 2.
-        MenuControl.Instance.mainMenu.giftMenu.GiveReward(rewardTypes[currentLoginDays-1], rewardAmounts[currentLoginDays-1]);
+        // example, the third consecutive day uses index 2. From day 16 the 15 rewards start again.
+        MenuControl.Instance.mainMenu.giftMenu.GiveReward(rewardTypes[(currentLoginDays-1) % 15], rewardAmounts[(currentLoginDays-1) % 15]);
         MenuControl.Instance.LogEvent("DailyLoginClaimed" + currentLoginDays.ToString());
     }
 }

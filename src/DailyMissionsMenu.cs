@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Three distinct random daily missions. Their counters reset whenever the stored day-of-year
-/// differs from today.
+/// differs from today, and when all three are claimed.
 /// </summary>
 public class DailyMissionsMenu : BasicMenu
 {
@@ -40,9 +40,9 @@ public class DailyMissionsMenu : BasicMenu
     public void CheckProgress()
     {
         int todayDayOfYear = DateTime.Today.DayOfYear;
-        // A new day clears every counter and the mission list. The block below then refills the
-        // list.
-        if(dailyMissionsDayOfYear != todayDayOfYear)
+        // A new day, or a list emptied by claims, clears every counter and the mission list. The
+        // block below then refills the list.
+        if(dailyMissionsDayOfYear != todayDayOfYear || currentMissions.Count == 0)
         {
             dailyMissionsDayOfYear = todayDayOfYear;
             coinsCollectedToday = 0;

@@ -193,7 +193,7 @@ public class DishMenu : BasicMenu
                 {
                     LeanTween.value(fillingImage.gameObject, (val) => { fillingImage.fillAmount = val; }, 1.0f, 0.0f, 1.5f).setOnComplete(() =>
                     {
-                        fillingImage.gameObject.SetActive(true);
+                        fillingImage.gameObject.SetActive(false);
                     });
 
                     LeanTween.scale(image.gameObject, Vector3.zero, 0.2f).setEaseInSine().setDelay(1.5f).setOnComplete(() =>

@@ -306,8 +306,8 @@ public class GameControl : MonoBehaviour {
             // from the board.
             newTile.potentialPos = new Vector3i(newTile.transform.localPosition);
 
-            if (newTile.GetComponent<Collider>()) {
-                if (!newTile.GetComponent<Collider>().enabled) {
+            if (oldTile.GetComponent<Collider>()) {
+                if (!oldTile.GetComponent<Collider>().enabled) {
                     newTile.potentialPos = new Vector3i(Vector3.forward * 100f);
                 }
             } else {

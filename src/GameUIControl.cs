@@ -345,8 +345,9 @@ public class GameUIControl : MonoBehaviour
     void StartTutorialSpeaker() {
         GameControl.Instance.PlaySound("TutorialSpeech");
         tutorialCharacter.AnimationState.SetAnimation(0, "talk", true);
-        // Switches back to idle after 3 seconds, whatever the length of the text.
-        LeanTween.delayedCall(3, ()=> {
+        // Switches back to idle 3 seconds after the latest page starts, whatever the length of the text.
+        LeanTween.cancel(tutorialCharacter.gameObject);
+        LeanTween.delayedCall(tutorialCharacter.gameObject, 3, ()=> {
             tutorialCharacter.AnimationState.SetAnimation(0, "idle", true);
         });
     }

@@ -137,8 +137,7 @@ public class GiftMenu : BasicMenu
             MenuControl.Instance.gameUI.shuffles += amount;
             MenuControl.Instance.gameUI.addTimes += amount;
             MenuControl.Instance.dataControl.SaveData();
-            // ThreePack adds to three items, yet the text lists four lines.
-            rewardText.text = "Bomb x" + amount.ToString() + "\nShuffle x" + amount.ToString() + "\n+30s x" + amount.ToString() + "\nHint x" + amount.ToString();
+            rewardText.text = "Bomb x" + amount.ToString() + "\nShuffle x" + amount.ToString() + "\n+30s x" + amount.ToString();
         }
     }
 }

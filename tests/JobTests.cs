@@ -59,6 +59,11 @@ public class JobTests : GameTest
         float clock = Gc.timerCountUp;
         Player.Wait(1f);
         Assert.Equal(clock + 1f, Gc.timerCountUp, 1);
+
+        Gc.levels[0].transform.GetChild(1).GetComponent<Collider>().enabled = false;
+        Gc.ResetLevel();
+        Player.Wait(2f);
+        Assert.Equal(5, Gc.allTiles.Count(IsFree));
     }
 
     [Fact]
@@ -216,7 +221,7 @@ public class JobTests : GameTest
     [Fact]
     public void NextDayOfLoginRaisesTheStreakAndCollectPaysThatDay()
     {
-        Menu.dailyLoginMenu.lastLoginDayOfYear = DateTime.Today.DayOfYear - 1;
+        Menu.dailyLoginMenu.lastLoginDayOfYear = DateTime.Today.AddDays(-1).DayOfYear;
         Menu.dailyLoginMenu.currentLoginDays = 2;
         Mc.dataControl.SaveData();
         Start();
@@ -227,6 +232,12 @@ public class JobTests : GameTest
         Assert.Equal(3, Mc.stars);
         Assert.Contains("Reward: 3 Stars", Screen);
         Assert.Contains("[CloseLogin]", Screen);
+
+        Menu.dailyLoginMenu.lastLoginDayOfYear = DateTime.Today.AddDays(-1).DayOfYear;
+        Menu.dailyLoginMenu.currentLoginDays = 15;
+        Menu.dailyLoginMenu.ShowMenu();
+        Press("LoginCollect");
+        Assert.Contains("Reward: 100 Coins", Screen);
     }
 
     [Fact]
@@ -270,6 +281,11 @@ public class JobTests : GameTest
         Assert.Equal(2, missions.currentMissions.Count);
         Assert.DoesNotContain(first, missions.currentMissions);
         Assert.Equal(new[] { 3, 3, 3, 0 }, new[] { Hud.bombs, Hud.shuffles, Hud.addTimes, Hud.hints });
+        Assert.DoesNotContain("Hint", Menu.giftMenu.rewardText.text);
+        Press("MissionsCollect");
+        Press("MissionsCollect");
+        Assert.Equal(3, missions.currentMissions.Count);
+        Assert.Contains("[MissionsCollect] (disabled)", Screen);
     }
 
     [Fact]

@@ -278,7 +278,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void DailyLoginKeepsTheSameDayResetsAMissedOneAndCountsOverTheYearsTurn()
+    public void DailyLoginKeepsTheSameDayAndResetsAMissedOne()
     {
         DailyLoginMenu login = Menu.dailyLoginMenu;
         int today = DateTime.Today.DayOfYear;
@@ -294,12 +294,6 @@ public class RuleTests : GameTest
         Assert.Equal((0, today), (Saved.currentLoginDays, Saved.lastLoginDayOfYear));
         Assert.False(login.collectButton.activeSelf);
         Assert.True(login.closeButton.activeSelf);
-
-        login.lastLoginDayOfYear = today + 1;
-        login.ShowMenu();
-        Assert.Equal(1, login.currentLoginDays);
-        Assert.True(login.collectButton.activeSelf);
-        Assert.False(login.closeButton.activeSelf);
     }
 
     [Fact]
