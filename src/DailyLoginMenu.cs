@@ -74,9 +74,9 @@ public class DailyLoginMenu : BasicMenu
             obj.transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
             obj.transform.GetChild(1).GetComponent<Text>().text = rewardAmounts[i].ToString();
             obj.transform.GetChild(2).GetComponent<Image>().sprite = MenuControl.Instance.mainMenu.giftMenu.rewardSprites[(int)rewardTypes[i]];
-            obj.transform.GetChild(3).gameObject.SetActive(i < currentLoginDays + adjustment);
+            obj.transform.GetChild(3).gameObject.SetActive(i < (currentLoginDays - 1) % 15 + 1 + adjustment);
 
-            if(i == currentLoginDays + adjustment && adjustment != 0)
+            if(i == (currentLoginDays - 1) % 15 + 1 + adjustment && adjustment != 0)
             {
                 LeanTween.scale(obj.transform.GetChild(2).gameObject, Vector3.one * 1.1f, 1f).setEaseOutSine().setLoopPingPong(5);
             }

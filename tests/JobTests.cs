@@ -238,6 +238,7 @@ public class JobTests : GameTest
         Menu.dailyLoginMenu.ShowMenu();
         Press("LoginCollect");
         Assert.Contains("Reward: 100 Coins", Screen);
+        Assert.Equal(1, Screen.Split('\n').Count(l => l.Contains("Claimed: <Tick>")));
     }
 
     [Fact]
