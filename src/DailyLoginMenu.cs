@@ -61,6 +61,8 @@ public class DailyLoginMenu : BasicMenu
             Destroy(child.gameObject);
         }
 
+        // Days of the current 15-day round, so from day 16 the ticks start again with the rewards.
+        int daysShown = (currentLoginDays - 1) % 15 + 1 + adjustment;
         // Reads rewardAmounts and rewardTypes at indexes 0 to 14, so both lists need at least 15
         // entries.
         for(int i=0; i < 15; i++)
@@ -74,9 +76,9 @@ public class DailyLoginMenu : BasicMenu
             obj.transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
             obj.transform.GetChild(1).GetComponent<Text>().text = rewardAmounts[i].ToString();
             obj.transform.GetChild(2).GetComponent<Image>().sprite = MenuControl.Instance.mainMenu.giftMenu.rewardSprites[(int)rewardTypes[i]];
-            obj.transform.GetChild(3).gameObject.SetActive(i < (currentLoginDays - 1) % 15 + 1 + adjustment);
+            obj.transform.GetChild(3).gameObject.SetActive(i < daysShown);
 
-            if(i == (currentLoginDays - 1) % 15 + 1 + adjustment && adjustment != 0)
+            if(i == daysShown && adjustment != 0)
             {
                 LeanTween.scale(obj.transform.GetChild(2).gameObject, Vector3.one * 1.1f, 1f).setEaseOutSine().setLoopPingPong(5);
             }
