@@ -79,7 +79,6 @@ public class CharacterDetailMenu : BasicMenu
 
     public void PreviousCharacter()
     {
-        TilesMenu mainMenu = MenuControl.Instance.mainMenu.tilesMenu;
         int index = MenuControl.Instance.mainMenu.towerMenu.GetUnlockedCharacters().IndexOf(character);
         index--;
         // No wrap-around and no sound at either end.

@@ -283,7 +283,7 @@ public class GameControl : MonoBehaviour {
                 }
 			}
 			tileOptions.RemoveAt (0);
-			Tile newTile = Instantiate (tilePrefab, tileBoard) as Tile;
+			Tile newTile = Instantiate (tilePrefab, tileBoard);
 			newTile.transform.localPosition = oldTile.transform.localPosition;
             newTile.templateTile = tilePrefab;
 
