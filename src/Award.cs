@@ -101,7 +101,7 @@ public class Award : MonoBehaviour
         if (collectButton.interactable)
         {
             //green
-            collectButton.GetComponent<Image>().color = new Color(0.68235294f, 0.85098039f, 0.17254902f);
+            collectButton.GetComponent<Image>().color = new Color(174f/255f, 217f/255f, 44f/255f);
         }
 
     }

@@ -869,7 +869,7 @@ public class GameControl : MonoBehaviour {
                 // A tile is covered when another tile sits more than 0.1 further toward -z (one
                 // layer up) and overlaps it by less than 0.675 in x and 0.9 in y.
                 if (otherTile.potentialPos.z < tile.potentialPos.z - 0.1f &&
-                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.67499995f &&
+                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.75f * 0.9f &&
                     Mathf.Abs(tile.potentialPos.y - otherTile.potentialPos.y) < 0.9f) {
                     return false;
                 }
@@ -883,8 +883,8 @@ public class GameControl : MonoBehaviour {
                 // strictly between 0.675 and 0.825, and overlapping in y by less than 0.9.
                 if (Mathf.Abs(tile.potentialPos.z - otherTile.potentialPos.z) < 0.1f &&
                     tile.potentialPos.x > otherTile.potentialPos.x &&
-                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) > 0.67499995f &&
-                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.82500005f &&
+                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) > 0.75f * 0.9f &&
+                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.75f * 1.1f &&
                     Mathf.Abs(tile.potentialPos.y - otherTile.potentialPos.y) < 0.9f) {
                     leftFree = true;
                     break;
@@ -897,8 +897,8 @@ public class GameControl : MonoBehaviour {
             if (tile != otherTile) {
                 if (Mathf.Abs(tile.potentialPos.z - otherTile.potentialPos.z) < 0.1f &&
                     otherTile.potentialPos.x > tile.potentialPos.x &&
-                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) > 0.67499995f &&
-                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.82500005f &&
+                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) > 0.75f * 0.9f &&
+                    Mathf.Abs(tile.potentialPos.x - otherTile.potentialPos.x) < 0.75f * 1.1f &&
                     Mathf.Abs(tile.potentialPos.y - otherTile.potentialPos.y) < 0.9f) {
                     rightFree = true;
                     break;
